@@ -58,9 +58,11 @@ public abstract class QuestionObject : MonoBehaviour {
         if (!isTimerStop) {
             currentTimer += Time.deltaTime;
 
-            // Time-up fires once, because the timer stops before the callback runs.
+            // Time-up fires once, because the timer stops before the callback runs, and no
+            // click is taken after it.
             if (currentTimer >= defaultTime) {
                 isTimerStop = true;
+                isWaittingAns = false;
                 if (OnTimeUp != null)
                     OnTimeUp();
 
