@@ -46,6 +46,8 @@ public class RoundTests
 		Assert.Equal( new[] { "SFX001", voice }, AudioSource.Played );
 	}
 
+	public static IEnumerable<object[]> DrawnTypes = new[] { 1, 2, 3, 4, 6, 8 }.Select( t => new object[] { (QuestionType)t } );
+
 	static IEnumerable<string> Questions( QuestionType type, KeyNounData ans )
 	{
 		IEnumerable<string> variables = new[] { ans.A_An_The + " " + ans.Name };
@@ -65,12 +67,7 @@ public class RoundTests
 	}
 
 	[Theory]
-	[InlineData( QuestionType.KeyImage )]
-	[InlineData( QuestionType.Color )]
-	[InlineData( QuestionType.AskWhere )]
-	[InlineData( QuestionType.RandomImageQty )]
-	[InlineData( QuestionType.AskLocationContent )]
-	[InlineData( QuestionType.ImagetoImage )]
+	[MemberData( nameof( DrawnTypes ) )]
 	public void EachTypeAsksAboutItsAnswerAndJudgesARightAndAWrongClick( QuestionType type )
 	{
 		Game.Start();
@@ -91,12 +88,7 @@ public class RoundTests
 	}
 
 	[Theory]
-	[InlineData( QuestionType.KeyImage )]
-	[InlineData( QuestionType.Color )]
-	[InlineData( QuestionType.AskWhere )]
-	[InlineData( QuestionType.RandomImageQty )]
-	[InlineData( QuestionType.AskLocationContent )]
-	[InlineData( QuestionType.ImagetoImage )]
+	[MemberData( nameof( DrawnTypes ) )]
 	public void ATypeAskedTenTimesInARoundGetsANewAnswerEachTime( QuestionType type )
 	{
 		Game.Start();

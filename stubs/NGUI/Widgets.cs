@@ -26,7 +26,7 @@ public class UIWidget : MonoBehaviour
 			widthValue = value;
 			if( keep == AspectRatioSource.BasedOnWidth )
 			{
-				heightValue = Mathf.CeilToInt( value / aspect - 0.5f );
+				heightValue = (int)System.Math.Round( value / aspect );
 			}
 		}
 	}
@@ -40,7 +40,7 @@ public class UIWidget : MonoBehaviour
 			heightValue = value;
 			if( keep == AspectRatioSource.BasedOnHeight )
 			{
-				widthValue = Mathf.CeilToInt( value * aspect - 0.5f );
+				widthValue = (int)System.Math.Round( value * aspect );
 			}
 		}
 	}

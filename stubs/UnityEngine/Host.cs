@@ -324,7 +324,9 @@ namespace UnityEngine
 			foreach( GameObject go in doomed.ToArray() )
 			{
 				StopCoroutines( go );
-				foreach( GameObject part in new List<GameObject>( Parts( go ) ) )
+				List<GameObject> parts = new List<GameObject>();
+				Collect( go.transform, parts );
+				foreach( GameObject part in parts )
 				{
 					part.destroyed = true;
 					foreach( Component component in part.components )
@@ -339,13 +341,6 @@ namespace UnityEngine
 				roots.Remove( go );
 			}
 			doomed.Clear();
-		}
-
-		private static IEnumerable<GameObject> Parts( GameObject go )
-		{
-			List<GameObject> all = new List<GameObject>();
-			Collect( go.transform, all );
-			return all;
 		}
 
 		/// <summary>Copies a GameObject and its children into the scene: each component is a new

@@ -42,11 +42,6 @@ namespace UnityEngine
 		{
 			return a + ( b - a ) * Mathf.Clamp01( t );
 		}
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ", " + z + ")";
-		}
 	}
 
 	public struct Color

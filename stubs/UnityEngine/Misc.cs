@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's attributes, Debug and BoxCollider: what the game's scripts use.
+// Stand-in for the Unity engine's attributes (marks for the editor, so they hold nothing), Debug
+// and BoxCollider: what the game's scripts use.
 using System;
 
 namespace UnityEngine
@@ -11,46 +12,32 @@ namespace UnityEngine
 	[AttributeUsage( AttributeTargets.Field )]
 	public sealed class HeaderAttribute : Attribute
 	{
-		public readonly string header;
-
 		public HeaderAttribute( string header )
 		{
-			this.header = header;
 		}
 	}
 
 	[AttributeUsage( AttributeTargets.Field )]
 	public sealed class TooltipAttribute : Attribute
 	{
-		public readonly string tooltip;
-
 		public TooltipAttribute( string tooltip )
 		{
-			this.tooltip = tooltip;
 		}
 	}
 
 	[AttributeUsage( AttributeTargets.Field )]
 	public sealed class RangeAttribute : Attribute
 	{
-		public readonly float min;
-		public readonly float max;
-
 		public RangeAttribute( float min, float max )
 		{
-			this.min = min;
-			this.max = max;
 		}
 	}
 
 	[AttributeUsage( AttributeTargets.Method )]
 	public sealed class ContextMenu : Attribute
 	{
-		public readonly string menuItem;
-
 		public ContextMenu( string menuItem )
 		{
-			this.menuItem = menuItem;
 		}
 	}
 
