@@ -103,6 +103,30 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void EveryPictureAndSoundTheDataNamesLoads()
+	{
+		Game.Start();
+		foreach( PeopleKeyNounData noun in DataMapping.KeyNounnMapping )
+		{
+			Assert.NotNull( Resources.Load<Sprite>( GameManager.PATH_KEY_NOUN + noun.ImageFile ) );
+			Assert.NotNull( Resources.Load<Sprite>( GameManager.PATH_LOCATION + noun.Tool ) );
+		}
+		foreach( ImageLocationData place in DataMapping.ImageLocationMapping )
+		{
+			Assert.NotNull( Resources.Load<Sprite>( GameManager.PATH_LOCATION + place.ImageFile ) );
+		}
+		foreach( string voice in DataMapping.QuestionVoiceDataMapping.Values )
+		{
+			Assert.True( Resources.Load<AudioClip>( GameManager.PATH_QUESTION_SOUND + voice ).length > 0 );
+		}
+		foreach( SoundManger.SoundEffectKey key in System.Enum.GetValues( typeof( SoundManger.SoundEffectKey ) ) )
+		{
+			SoundManger.PlaySound( key );
+		}
+		Assert.Equal( 7, SoundManger.Instance.sfxDict.Count );
+	}
+
+	[Fact]
 	public void StarsFollowTheTimeLeftAndTimeUpCountsAsWrong()
 	{
 		Game.Start();
