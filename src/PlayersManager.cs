@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 /// <summary>
@@ -94,11 +95,11 @@ public class PlayersManager
                     if (!string.IsNullOrEmpty(name))
                     {
                         PlayerAccount acc = dict_player[name]; //使用アカウント名前で保存する、だから取り出す時、一貫で探し出す
-                        // These parses throw on malformed text. The date was written with
-                        // ToLongDateString, so the time of day is lost and the text is read back
-                        // in the current culture.
+                        // These parses throw on malformed text. The date was written in the
+                        // round-trip format, so it keeps its time of day and reads back the same
+                        // in any culture.
                         int score = int.Parse(dataPack[2]);
-                        DateTime date = DateTime.Parse(dataPack[3]);
+                        DateTime date = DateTime.Parse(dataPack[3], CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
 
                         // create new game record
                         GameRecord record = GameRecord.CreateRecord(ID, acc, score, date);
@@ -221,7 +222,7 @@ public class PlayersManager
 
             // Save data
             PlayerPrefsX.SetStringArray(record.RecordID,
-                new string[] { record.RecordID, record.AccountID, record.Score.ToString(), record.Date.ToLongDateString() });
+                new string[] { record.RecordID, record.AccountID, record.Score.ToString(), record.Date.ToString("o", CultureInfo.InvariantCulture) });
 
             PlayerPrefs.SetString(Key_LastRecordID, record.RecordID);
             lastRecord = record; // save last record

@@ -95,6 +95,27 @@ public class Question1Object : QuestionObject {
 					}
 				}
 				break;
+			case QuestionType.Eat:
+				// A distractor with the answer's food would be a second correct answer.
+				if((otherKeyNoun as AnimalKeyNounData).HaveEat) {
+					sameList = this.allAnsDataList.Where( k => (k as AnimalKeyNounData).Eat == (otherKeyNoun as AnimalKeyNounData).Eat);
+					if( !(sameList.Count() > 0) ) {
+						this.allAnsDataList.Add(
+							this.data.AnsPool[randomIndex]
+						);
+					}
+				}
+				break;
+			case QuestionType.BodyPart:
+				if((otherKeyNoun as AnimalKeyNounData).HaveBodyPart) {
+					sameList = this.allAnsDataList.Where( k => (k as AnimalKeyNounData).BodyPart == (otherKeyNoun as AnimalKeyNounData).BodyPart);
+					if( !(sameList.Count() > 0) ) {
+						this.allAnsDataList.Add(
+							this.data.AnsPool[randomIndex]
+						);
+					}
+				}
+				break;
 			case QuestionType.ColorToKey:
 				if(otherKeyNoun.HaveColor && !otherKeyNoun.ColorString.Equals(this.answerObject)) {
 					// Colours must be distinct among the buttons.

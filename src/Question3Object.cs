@@ -29,8 +29,8 @@ public class Question3Object : QuestionObject
 
     protected override void randomAns(QuestionTypeData data, List<QuestionRecord> recordList)
     {
-        // Try up to 20 random picks for an answer that has a location image. After 20 tries the
-        // last pick is kept even if it has none.
+        // Try up to 20 random picks for an answer that has a location image. After 20 misses the
+        // answer is drawn from the nouns that have one.
         int i = 0;
         do
         {
@@ -38,6 +38,11 @@ public class Question3Object : QuestionObject
             int index = UnityEngine.Random.Range(0, data.AnsPool.Count);
             answerObject = data.AnsPool[index];
         } while (!answerObject.HaveLocationImage && i < 20);
+        if (!answerObject.HaveLocationImage)
+        {
+            List<KeyNounData> located = data.AnsPool.FindAll(k => k.HaveLocationImage);
+            answerObject = located[UnityEngine.Random.Range(0, located.Count)];
+        }
 
         // An answer already recorded for this question type is rejected and the whole draw starts
         // again, so the same question is not repeated.

@@ -56,15 +56,15 @@ public class Question8Object : QuestionObject {
         allAnsDataList.Clear();
         allAnsDataList.Add(answerObject);
 
-        // Wrong choices come from the whole noun table, not the question's pool, and every entry
-        // is cast to PeopleKeyNounData.
+        // Wrong choices come from the whole noun table, not the question's pool; entries that are
+        // not PeopleKeyNounData are skipped.
         List<KeyNounData> ansDataPool = DataMapping.KeyNounnMapping;
         int i = 0;
         while (i < numOfAns - 1) {
             int ran = Random.Range(0, ansDataPool.Count);
             // Skips duplicates and any card sharing the answer's Tool, so only one card can match;
             // too few distinct tools leaves this loop spinning.
-            if (allAnsDataList.Contains(ansDataPool[ran]) || (ansDataPool[ran] as PeopleKeyNounData).Tool == (answerObject as PeopleKeyNounData).Tool)
+            if (allAnsDataList.Contains(ansDataPool[ran]) || !(ansDataPool[ran] is PeopleKeyNounData) || (ansDataPool[ran] as PeopleKeyNounData).Tool == (answerObject as PeopleKeyNounData).Tool)
                 continue;
 
             allAnsDataList.Add(ansDataPool[ran]);

@@ -215,9 +215,9 @@ public class SoundManger : MonoBehaviour {
             bgmAudioSource = gameObject.AddComponent<AudioSource>();
         }
         else if (bgmAudioSource.isActiveAndEnabled && bgmAudioSource.isPlaying) {
-            // Compares the source's GameObject name with the sound name; if they match, music
-            // keeps playing.
-            if (bgmAudioSource.name == soundName)
+            // Compares the playing clip's name with the sound name; if they match, music keeps
+            // playing.
+            if (bgmAudioSource.clip.name == soundName)
                 return;
 
             // Stopping disables the source; PlayBGM enables it again.

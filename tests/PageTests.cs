@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -109,19 +110,30 @@ public class PageTests
 	[Fact]
 	public void ScoresAndTheLastNameAreKeptAfterARestart()
 	{
-		string prefs = Game.Start();
-		DateTime date = new DateTime( 2026, 3, 4, 15, 30, 0 );
-		PlayersManager.Instance.saveRecord( "Ann", 4, date );
-		PlayersManager.Instance.saveRecord( "Bob", 9, date );
-		PlayersManager.Instance.saveRecord( "Ann", 6, date );
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo( "de-DE" );
+			string prefs = Game.Start();
+			DateTime date = new DateTime( 2026, 3, 4, 15, 30, 0 );
+			PlayersManager.Instance.saveRecord( "Ann", 4, date );
+			PlayersManager.Instance.saveRecord( "Bob", 9, date );
+			PlayersManager.Instance.saveRecord( "Ann", 6, date );
 
-		Game.Start( prefs );
-		Game.Click( Game.Page<MainPage>(), "btn_leaderBoard" );
-		LeaderBoardDataCell[] rows = Game.Get<UITable>( Game.Page<LeaderboardPage>(), "table" ).GetChildList().Select( t => t.GetComponent<LeaderBoardDataCell>() ).ToArray();
-		Assert.Equal( new[] { "Bob 9", "Ann 6", "Ann 4" }, rows.Select( r => Game.Label( r, "lb_playerName" ) + " " + Game.Label( r, "lb_score" ) ) );
-		Assert.Equal( date.Date, rows[1].RecordData.Date );
-		Assert.Equal( "Ann 6", PlayersManager.Instance.LastRecord.Player.PlayerName + " " + PlayersManager.Instance.LastRecord.Score );
-		Assert.Equal( 2, PlayersManager.Instance.NumOfPlayers );
-		Assert.Equal( "Ann", Game.Get<UIInput>( ShowResult( 5 ), "in_playerName" ).value );
+			// The device's language changes before the next start.
+			CultureInfo.CurrentCulture = new CultureInfo( "en-US" );
+			Game.Start( prefs );
+			Game.Click( Game.Page<MainPage>(), "btn_leaderBoard" );
+			LeaderBoardDataCell[] rows = Game.Get<UITable>( Game.Page<LeaderboardPage>(), "table" ).GetChildList().Select( t => t.GetComponent<LeaderBoardDataCell>() ).ToArray();
+			Assert.Equal( new[] { "Bob 9", "Ann 6", "Ann 4" }, rows.Select( r => Game.Label( r, "lb_playerName" ) + " " + Game.Label( r, "lb_score" ) ) );
+			Assert.Equal( date, rows[1].RecordData.Date );
+			Assert.Equal( "Ann 6", PlayersManager.Instance.LastRecord.Player.PlayerName + " " + PlayersManager.Instance.LastRecord.Score );
+			Assert.Equal( 2, PlayersManager.Instance.NumOfPlayers );
+			Assert.Equal( "Ann", Game.Get<UIInput>( ShowResult( 5 ), "in_playerName" ).value );
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }
