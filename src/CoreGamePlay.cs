@@ -239,7 +239,7 @@ public class CoreGamePlay : PageControllerBase
 		start.x -= (correctScore-1)*0.5f*offset.x;
 		for( int i = 0; i < addScore; i+=1 )
 		{
-			GameObject star = (GameObject) Instantiate(earnedStarPrefab);
+			GameObject star = Instantiate(earnedStarPrefab);
 			star.transform.parent = topPanel.transform;
 			star.transform.localScale = Vector3.zero;
 			Vector3 drift = Vector3.zero;

@@ -78,7 +78,7 @@ public class LeaderboardPage : PageControllerBase {
 		{
 			if( recordCellPrefab != null )
 			{
-				GameObject datacell = (GameObject)Instantiate( recordCellPrefab ) ;
+				GameObject datacell = Instantiate( recordCellPrefab ) ;
 				LeaderBoardDataCell cell = datacell.GetComponent<LeaderBoardDataCell>() ;
 				if( cell != null )
 				{

@@ -37,7 +37,7 @@ public class MainPage : PageControllerBase
 			app_name_sprite2D.width = (int)(textureWidth*logoHeigth/textureHeigth);
 			if( app_name_sprite2D.width > logoWidth )
 			{
-				app_name_sprite2D.height = (int)(textureHeigth*((float)logoWidth/textureWidth));
+				app_name_sprite2D.height = (int)(textureHeigth*(logoWidth/textureWidth));
 				app_name_sprite2D.width = (int)(logoWidth);
 			}
 			app_name_sprite2D.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnWidth;

@@ -38,7 +38,7 @@ public class Question1Object : QuestionObject {
 		} else if (data.Type == QuestionType.AskLocationContent) {
 			do {
 				int randomIndex = UnityEngine.Random.Range (0, data.AnsPool.Count);
-				this.answerObject = data.AnsPool [randomIndex] as KeyNounData;
+				this.answerObject = data.AnsPool [randomIndex];
 			} while(!this.answerObject.HaveLocationImage);
 
 			// The asked location is one of the answer's own locations. Distractors below exclude
@@ -52,7 +52,7 @@ public class Question1Object : QuestionObject {
 		} else if(data.Type == QuestionType.ColorToKey) {
 			do {
 				int randomIndex = UnityEngine.Random.Range (0, data.AnsPool.Count);
-				this.answerObject = data.AnsPool [randomIndex] as KeyNounData;
+				this.answerObject = data.AnsPool [randomIndex];
 			} while(!this.answerObject.HaveColor);
 		}
 
@@ -133,7 +133,7 @@ public class Question1Object : QuestionObject {
 
 	protected override IEnumerator setupUI() {//陣列排序
 		//大小調整
-		List<KeyNounData> randomedList = (new List<KeyNounData>());
+		List<KeyNounData> randomedList = new List<KeyNounData>();
 		// This is a rejection-sampling shuffle. It needs distinct entries, since a duplicate could
 		// never be added and the loop would not end.
 		do {//陣列排序
@@ -155,12 +155,12 @@ public class Question1Object : QuestionObject {
 		// The cell width is set before the square clamp below, so spacing follows the unclamped
 		// width.
 		this.grid.cellWidth = _singleWidth + 60;//大小調整
-		{float minWidthHeight; _singleWidth = minWidthHeight = (float) Math.Min (_singleWidth, _singleHeight); _singleHeight = minWidthHeight;}
+		_singleHeight = _singleWidth = Math.Min (_singleWidth, _singleHeight);
 
 		int add_mix = 0;
 
 		foreach(KeyNounData thisAns in randomedList) {
-			GameObject newAnsButton = (GameObject)Instantiate (imgButtonPrefab);
+			GameObject newAnsButton = Instantiate (imgButtonPrefab);
 			AnsButton newAnsBtn = newAnsButton.GetComponent<AnsButton> ();
 			    if (newAnsBtn != null) {
 				    newAnsBtn.transform.parent = grid.transform;

@@ -66,7 +66,7 @@ public class Question2Object : QuestionObject {
 	}
 
 	protected override IEnumerator setupUI() {//陣列排序
-		List<KeyNounData> randomedList = (new List<KeyNounData>());
+		List<KeyNounData> randomedList = new List<KeyNounData>();
 		do {//陣列排序
 			int randomIndex = UnityEngine.Random.Range (0, allAnsDataList.Count);
 			KeyNounData thisAns = this.allAnsDataList [randomIndex] as KeyNounData;
@@ -79,7 +79,7 @@ public class Question2Object : QuestionObject {
 
 		int add_mix = 0;
 		foreach(KeyNounData thisAns in randomedList) {
-			GameObject newAnsButton = (GameObject)Instantiate (imgButtonPrefab);
+			GameObject newAnsButton = Instantiate (imgButtonPrefab);
 			AnsButton newAnsBtn = newAnsButton.GetComponent<AnsButton> ();
 			if (newAnsBtn != null) {
 				newAnsBtn.transform.parent = this.table.transform;
