@@ -38,14 +38,14 @@ public class AnsButton : ClickButton {
                     float imgH = sprite.texture.height;
                     float imgW = sprite.texture.width;
 
-                    float wdigetOrgH = image2D.width;
-                    float wdigetOrgW = image2D.height;
+                    float wdigetOrgW = image2D.width;
+                    float wdigetOrgH = image2D.height;
                     // Keeps the widget height and scales the width to the texture's aspect ratio.
                     // For example, a 200x100 texture on a widget 150 high gets a width of
                     // 200*150/100 = 300.
                     image2D.sprite2D = sprite;
-                    image2D.height = (int) wdigetOrgW;
-                    image2D.width = (int) ((imgW*wdigetOrgW) / imgH);
+                    image2D.height = (int) wdigetOrgH;
+                    image2D.width = (int) ((imgW*wdigetOrgH) / imgH);
                 }
             }
             if(lb_word != null)
