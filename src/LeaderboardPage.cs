@@ -35,12 +35,12 @@ public class LeaderboardPage : PageControllerBase {
 			float textureWidth = app_name_sprite2D.sprite2D.texture.width;
 			float textureRatio = textureWidth/textureHeigth;
 
-			float logoHeigth = logoArea.width;
-			float logoWidth = logoArea.height;
+			float logoHeigth = logoArea.height;
+			float logoWidth = logoArea.width;
 
 			app_name_sprite2D.keepAspectRatio = UIWidget.AspectRatioSource.Free;
-			app_name_sprite2D.height = (int)(logoWidth);
-			app_name_sprite2D.width = (int)(textureWidth*logoWidth/textureHeigth);
+			app_name_sprite2D.height = (int)(logoHeigth);
+			app_name_sprite2D.width = (int)(textureWidth*logoHeigth/textureHeigth);
 			app_name_sprite2D.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnHeight;
 			changeAppNameRotio = true;
 			
@@ -74,7 +74,7 @@ public class LeaderboardPage : PageControllerBase {
 		leaderList = PlayersManager.Instance.topRecord( topNum );
 		int i = 0;
 		
-		foreach( GameRecord @record in leaderList )
+		foreach( GameRecord record in leaderList )
 		{
 			if( recordCellPrefab != null )
 			{
