@@ -121,7 +121,7 @@ public class Question2Object : QuestionObject {
 				// becomes 533x400.
 				float ansStandratHeigh = 400;
 				float ratioHeigh = ansStandratHeigh / ansImage.height;
-				this.ansImage.height = 400;
+				this.ansImage.height = (int)ansStandratHeigh;
 				this.ansImage.width = (int) (ansImage.width * ratioHeigh);
 				// Shrinks further if the image is taller than the view minus 50.
 				float height = (this.scrollView.panel.GetViewSize().y - 50);
